@@ -92,11 +92,11 @@ public class PlayerController : MonoBehaviour, IControl
         moveInput.x = Input.GetAxis("Horizontal");
 
         // Speed caps depend on parts held: both legs 75, one leg or any arm 60, body only 45,
-        // nothing 30. Legs are checked first. Only rightward velocity is capped.
+        // nothing 30. Legs are checked first. Both directions are capped.
         if(bodypartsObtained[3] == true && bodypartsObtained[4] == true){
-            if (rb.velocity.x > 75)
+            if (Mathf.Abs(rb.velocity.x) > 75)
             {
-                rb.velocity = new Vector2(75, rb.velocity.y);
+                rb.velocity = new Vector2(Mathf.Sign(rb.velocity.x) * 75, rb.velocity.y);
             }
             else
             {
@@ -104,9 +104,9 @@ public class PlayerController : MonoBehaviour, IControl
             }
         }else if(bodypartsObtained[3] == true || bodypartsObtained[4] == true)
         {
-            if (rb.velocity.x > 60)
+            if (Mathf.Abs(rb.velocity.x) > 60)
             {
-                rb.velocity = new Vector2(60, rb.velocity.y);
+                rb.velocity = new Vector2(Mathf.Sign(rb.velocity.x) * 60, rb.velocity.y);
             }
             else
             {
@@ -115,9 +115,9 @@ public class PlayerController : MonoBehaviour, IControl
         }
         else if(bodypartsObtained[1] == true||bodypartsObtained[2] == true)
         {
-            if (rb.velocity.x > 60)
+            if (Mathf.Abs(rb.velocity.x) > 60)
             {
-                rb.velocity = new Vector2(60, rb.velocity.y);
+                rb.velocity = new Vector2(Mathf.Sign(rb.velocity.x) * 60, rb.velocity.y);
             }
             else
             {
@@ -126,9 +126,9 @@ public class PlayerController : MonoBehaviour, IControl
         }
         else if (bodypartsObtained[0] == true)
         {
-            if (rb.velocity.x > 45)
+            if (Mathf.Abs(rb.velocity.x) > 45)
             {
-                rb.velocity = new Vector2(45, rb.velocity.y);
+                rb.velocity = new Vector2(Mathf.Sign(rb.velocity.x) * 45, rb.velocity.y);
             }
             else
             {
@@ -137,9 +137,9 @@ public class PlayerController : MonoBehaviour, IControl
         }
         else
         {
-            if (rb.velocity.x > 30)
+            if (Mathf.Abs(rb.velocity.x) > 30)
             {
-                rb.velocity = new Vector2(30, rb.velocity.y);
+                rb.velocity = new Vector2(Mathf.Sign(rb.velocity.x) * 30, rb.velocity.y);
             }
             else
             {
@@ -166,7 +166,7 @@ public class PlayerController : MonoBehaviour, IControl
         // Jumping needs both legs and a ground hit from the last physics step.
         if (onGround == true && bodypartsObtained[3] == true && bodypartsObtained[4] == true)
         {
-            rb.velocity = rb.velocity + new Vector2(rb.velocity.x, jumpHeight);
+            rb.velocity = rb.velocity + new Vector2(0, jumpHeight);
         }
     }
 

@@ -76,7 +76,7 @@ public class JobTests
     [InlineData(new[] { 0, 2 }, 60)]
     [InlineData(new[] { 0, 3 }, 60)]
     [InlineData(new[] { 0, 3, 4 }, 75)]
-    public void RightwardSpeedIsCappedByThePartsHeld(int[] held, float cap)
+    public void SpeedIsCappedByThePartsHeld(int[] held, float cap)
     {
         Play(1, "wait 0.1");
         foreach (var id in held)
@@ -86,6 +86,9 @@ public class JobTests
         PlayerBody.velocity = new Vector2(100, 0);
         Do("right 1");
         Assert.Equal(cap, PlayerBody.velocity.x);
+        PlayerBody.velocity = new Vector2(-100, 0);
+        Do("left 1");
+        Assert.Equal(-cap, PlayerBody.velocity.x);
     }
 
     [Fact]
@@ -94,6 +97,13 @@ public class JobTests
         TakeAllParts();
         Do("Space", "wait 0.3");
         Assert.True(At("Player").y > 2);
+
+        // The jump adds lift only: walking speed carries on as it was.
+        TakeAllParts();
+        Do("right 10");
+        float walking = PlayerBody.velocity.x;
+        Do("Space");
+        Assert.True(PlayerBody.velocity.x <= walking);
     }
 
     [Fact]
@@ -221,6 +231,13 @@ public class JobTests
         Assert.Equal(new Vector2(0, 0.5f), (Vector2)At("Player"));
         Do("right 70", "wait 1", "R");
         Assert.Equal(new Vector2(19, 1.5f), (Vector2)At("Player"));
+
+        // Parts thrown off short of the checkpoint fly through it; only the player sets it.
+        TakeAllParts();
+        Do("right 43", "wait 1", "F", "wait 2");
+        Assert.True(At("RightArm").x > 19);
+        Do("R");
+        Assert.Equal(new Vector2(0, 0.5f), (Vector2)At("Player"));
     }
 
     [Fact]

@@ -99,6 +99,10 @@ namespace UnityEngine
     {
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 
+        public static float Abs(float value) => Math.Abs(value);
+
+        public static float Sign(float value) => value >= 0 ? 1 : -1;
+
         public static float PingPong(float t, float length)
         {
             t -= MathF.Floor(t / (2 * length)) * 2 * length;
