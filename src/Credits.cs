@@ -8,13 +8,13 @@ public class Credits : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(memoryTimer());
+        StartCoroutine(timing());
     }
 
     /// <summary>
     /// After 5 seconds the scene with build index 0 loads.
     /// </summary>
-    IEnumerator memoryTimer()
+    IEnumerator timing()
     {
         yield return new WaitForSeconds(5.0f);
         SceneManager.LoadScene(0);
