@@ -212,8 +212,6 @@ public class PlayerController : MonoBehaviour, IControl
             bodypartsObtained[i] = false;
         }
 
-        int counter = 0;
-
         // Each collected part reappears at the detach point for its ID and is thrown outward. The
         // body drops down, arms fly off at 6 and legs at 3.
         foreach(GameObject part in bodypartTracker)
@@ -242,8 +240,6 @@ public class PlayerController : MonoBehaviour, IControl
                     part.GetComponent<Rigidbody2D>().AddForce(new Vector2(3, 0), ForceMode2D.Impulse);
                     break;
             }
-
-            counter++;
         }
 
         // Clearing the tracker and counters lets the parts be picked up and counted again from
