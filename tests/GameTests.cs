@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// Each test starts a fresh game at a scene as play/ builds it and types play's commands.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     static GameObject Find(string name) => Engine.objects.First(g => g.name == name);
     static Vector3 At(string name) => Find(name).transform.position;
